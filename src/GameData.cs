@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// An empty ScriptableObject type.
+/// </summary>
+public class GameData : ScriptableObject
+{
+}
