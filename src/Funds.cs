@@ -171,8 +171,8 @@ public class Funds : BehaviourSingleton<Funds>, SaveLoadHandler
             return -(m_DailyQuestsPenaltiesSP + m_DailyDialoguesPenaltiesSP + m_DailyPurchasesSP);
         }
     }
-    public int Money { get { return 9999999; } }
-    public int StatePoints { get { return 9999999; } }
+    public int Money { get { return m_Money; } }
+    public int StatePoints { get { return m_StatePoints; } }
 
     /// <summary>
     /// Registers in Awake so the handler is known before any Start runs.
@@ -226,10 +226,9 @@ public class Funds : BehaviourSingleton<Funds>, SaveLoadHandler
         m_DailyApartmentsRepairs = 0;
     }
 
-    //money and state points for debug
     public int money
     {
-        get { return 9999999; }
+        get { return m_Money; }
         // Fires ChangeMoneyEvent with the difference rather than the new total, and only when that
         // difference is nonzero. Money may go below zero, and doing so opens FiredWindow.
         private set
@@ -249,7 +248,7 @@ public class Funds : BehaviourSingleton<Funds>, SaveLoadHandler
 
     public int statePoints
     {
-        get { return 9999999; }
+        get { return m_StatePoints; }
         // Clamped at zero, but the event reports the requested change rather than the stored one:
         // going from 10 to -5 stores 0 and reports -15.
         private set
@@ -464,6 +463,7 @@ public class Funds : BehaviourSingleton<Funds>, SaveLoadHandler
 
     public void FightPenalty(int healthCost)
     {
+        money -= healthCost;
     }
 
     /// <summary>

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Apartment : MonoBehaviour
+{
+    public Npc[] roomers;
+}

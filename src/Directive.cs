@@ -1,0 +1,9 @@
+public class Directive : BalanceObject
+{
+    public class ForbiddenObject
+    {
+        public InventoryItemBase Object;
+    }
+
+    public ForbiddenObject[] ForbiddenObjects;
+}

@@ -1,0 +1,4 @@
+public class GameTime
+{
+    public int seconds;
+}

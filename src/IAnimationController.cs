@@ -1,0 +1,5 @@
+public interface IAnimationController
+{
+    void Show(bool show);
+    bool IsVisible();
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public interface IPulseImage
+{
+    MonoBehaviour GetObject();
+    Image GetImage();
+}

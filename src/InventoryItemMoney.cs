@@ -1,0 +1,6 @@
+/// <summary>
+/// The blackmail payment.
+/// </summary>
+public class InventoryItemMoney : InventoryItem
+{
+}

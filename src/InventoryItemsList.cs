@@ -1,0 +1,6 @@
+using System.Collections.Generic;
+
+public class InventoryItemsList : BalanceObject
+{
+    public List<InventoryItemBase> Items;
+}

@@ -1,0 +1,7 @@
+public enum ObservableCollectionEvent
+{
+    Add,
+    Remove,
+    Replace,
+    Clear,
+}
