@@ -39,8 +39,8 @@ public class LevelScene
         var level = Add<Level>("level", managers);
         var quests = Add<QuestManager>("quests", managers);
         quests.m_Conditions.Add(Condition<BeginDayCondition>("begin_day_2", c => c.Day = 2));
-        quests.m_Conditions.Add(Condition<TakeObjectCondition>("take_letter", c => { c.Item = InventoryItemBase.FindItem("letter"); c.Direction = -1; }));
-        quests.m_Conditions.Add(Condition<TakeObjectCondition>("put_back_radio", c => { c.Item = InventoryItemBase.FindItem("radio"); c.Direction = 1; }));
+        quests.m_Conditions.Add(Condition<TakeObjectCondition>("take_vodka", c => { c.Item = InventoryItemBase.FindItem("vodka"); c.Direction = -1; }));
+        quests.m_Conditions.Add(Condition<TakeObjectCondition>("put_back_vodka", c => { c.Item = InventoryItemBase.FindItem("vodka"); c.Direction = 1; }));
         Add<Player>("player", managers).gameObject.AddComponent<UniqueId>().Id = "player";
         Add<Directives>("directives", managers);
         s.directive = ScriptableObject.CreateInstance<Directive>();
