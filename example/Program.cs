@@ -177,8 +177,9 @@ public static class Program
             var buttons = new[] { description.TakeButton, description.StealButton, description.TakeAllButton }
                 .Where(b => b.gameObject.activeInHierarchy).Select(b => b.name);
             var text = description.m_Info.gameObject.activeSelf ? "clue: " + description.m_Info.text : description.m_Descr.text;
-            parts.Add((description.gameObject.activeSelf ? string.Format("[{0}: {1}] ", description.m_ItemName.text, text) : "")
-                + string.Join(" ", buttons));
+            parts.Add(((description.gameObject.activeSelf ? string.Format("[{0}: {1}] ", description.m_ItemName.text, text) : "")
+                + string.Join(" ", buttons)).Trim());
+            parts.RemoveAll(string.IsNullOrEmpty);
         }
         var windows = CloseableWindowsStack.windows.Select(w => w.name).ToList();
         var book = BehaviourSingleton<Book>.instance;
