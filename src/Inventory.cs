@@ -156,7 +156,9 @@ public class Inventory<T> : IEnumerable<T> where T : InventoryItemBase {
             return m_Items[index];
         }
         set {
+            m_Items[index].CountChangedEvent -= CountChanged;
             m_Items[index] = value;
+            value.CountChangedEvent += CountChanged;
         }
     }
 

@@ -50,8 +50,15 @@ public class InventoryItemView : MonoBehaviour, IPulseImage {
 
         UpdatePrice();
 
-        // subscribe to directives change 
+        // subscribe to directives change, once however often the row is re-initialised
+        BehaviourSingleton<Directives>.instance.publishedDirectives.ChangedEvent -= OnNewDirectivePublished;
         BehaviourSingleton<Directives>.instance.publishedDirectives.ChangedEvent += OnNewDirectivePublished;
+    }
+
+    void OnDestroy() {
+        if (BehaviourSingleton<Directives>.instance) {
+            BehaviourSingleton<Directives>.instance.publishedDirectives.ChangedEvent -= OnNewDirectivePublished;
+        }
     }
 
     /// <summary>

@@ -46,6 +46,11 @@ public class PropsInventoryWindow : InventoryDropHandler {
         m_ItemsList.Clear();
         InventoryWindow.instance.ShowWithAnotherWindow();
         InventoryWindow.instance.CurrentPropsWindow = this;
+        // Already open: OnEnable won't run again, so move the Take All follower to the new list here.
+        if (gameObject.activeSelf) {
+            m_Props.Inventory.sourceList.ChangedEvent -= UpdateTakeAllButton;
+            props.Inventory.sourceList.ChangedEvent += UpdateTakeAllButton;
+        }
         m_Props = props;
         if (tutorial_Step != null)
         {
@@ -137,7 +142,7 @@ public class PropsInventoryWindow : InventoryDropHandler {
     }
 
     protected override void OnDragEnter() {
-        var items = GetComponentsInChildren<InventoryItemView>();
+        var items = GetComponentsInChildren<PropsInventoryItemView>();
         if (items.Count(i => i.item == draggingItem) == 0) {
             m_SelectEffect.enabled = true;
         }

@@ -253,6 +253,11 @@ namespace UnityEngine
             }
             foreach (var component in m_Components)
             {
+                var behaviour = component as Behaviour;
+                if (behaviour != null && behaviour.m_Awoken)
+                {
+                    Messages.Call(behaviour, "OnDestroy");
+                }
                 component.m_Destroyed = true;
             }
             m_Destroyed = true;
