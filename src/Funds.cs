@@ -471,8 +471,6 @@ public class Funds : BehaviourSingleton<Funds>, SaveLoadHandler
     /// </summary>
     private void Buy(int price, Action<bool> buyCallback, InventoryItemBase.CurrencyInShop _currency = InventoryItemBase.CurrencyInShop.Money)
     {
-        var canBuy = Buy(price, _currency);
-
-        buyCallback( canBuy );
+        buyCallback(Buy(price, _currency));
     }
 }

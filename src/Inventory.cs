@@ -52,8 +52,7 @@ public class Inventory<T> : IEnumerable<T> where T : InventoryItemBase {
         while (items_count-- > 0) {
             // Items are rebuilt from their template by name and cloned so the template is never
             // altered.
-            var inv_item = InventoryItemBase.FindItem((string)(data.Dequeue()));
-            T item = (T)(inv_item.Clone());
+            T item = (T)(InventoryItemBase.FindItem((string)(data.Dequeue())).Clone());
             item.count = (int)(data.Dequeue());
             AddInternal(item);
         }

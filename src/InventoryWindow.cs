@@ -105,7 +105,7 @@ public class InventoryWindow : InventoryDropHandler {
         Player.instance.TakeItem(item);
 
         // quest  "движение предметов"
-        QuestManager.instance.InvokeCondition<TakeObjectCondition>(new object[] { item, (int)(-1) });
+        QuestManager.instance.InvokeCondition<TakeObjectCondition>(new object[] { item, -1 });
     }
 
     protected override void OnDrop(InventoryItemBase item) {

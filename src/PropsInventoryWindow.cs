@@ -125,7 +125,7 @@ public class PropsInventoryWindow : InventoryDropHandler {
         m_Props.Inventory.Add(item, 1);
 
         // quest  "движение предметов"
-        QuestManager.instance.InvokeCondition<TakeObjectCondition>(new object[] { item, (int)1 });
+        QuestManager.instance.InvokeCondition<TakeObjectCondition>(new object[] { item, 1 });
 
         m_Description.UpdateTakeAllButton();
     }
