@@ -233,11 +233,11 @@ public class Funds : BehaviourSingleton<Funds>, SaveLoadHandler
         // difference is nonzero. Money may go below zero, and doing so opens FiredWindow.
         private set
         {
-            int a = value - m_Money;
+            int difference = value - m_Money;
             m_Money = value;
-            if (a != 0 && ChangeMoneyEvent != null)
+            if (difference != 0 && ChangeMoneyEvent != null)
             {
-                ChangeMoneyEvent(a);
+                ChangeMoneyEvent(difference);
             }
             if (m_Money < 0)
             {
@@ -253,11 +253,11 @@ public class Funds : BehaviourSingleton<Funds>, SaveLoadHandler
         // going from 10 to -5 stores 0 and reports -15.
         private set
         {
-            int a = value - m_StatePoints;
+            int difference = value - m_StatePoints;
             m_StatePoints = value < 0 ? 0 : value;
-            if (a != 0 && ChangeStatePointsEvent != null)
+            if (difference != 0 && ChangeStatePointsEvent != null)
             {
-                ChangeStatePointsEvent(a);
+                ChangeStatePointsEvent(difference);
             }
         }
     }

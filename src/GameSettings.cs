@@ -169,8 +169,8 @@ public class GameSettings : BalanceSingleton<GameSettings>
     public float FindDialogueVar(string name)
     {
         // FirstOrDefault takes the first match, so duplicate names shadow the later entries.
-        DialogueVar a = DialogueVariables.FirstOrDefault(v => v.name == name);
-        return a == null ? -1f : a.GetValue();
+        DialogueVar variable = DialogueVariables.FirstOrDefault(v => v.name == name);
+        return variable == null ? -1f : variable.GetValue();
     }
 
     public class DialogueVar

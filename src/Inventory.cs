@@ -40,9 +40,9 @@ public class Inventory<T> : IEnumerable<T> where T : InventoryItemBase {
             return;
         }
         data.Enqueue(m_Items.Count());
-        foreach (var T in m_Items) {
-            data.Enqueue(T.name);
-            data.Enqueue(T.count);
+        foreach (var item in m_Items) {
+            data.Enqueue(item.name);
+            data.Enqueue(item.count);
         }
     }
 
@@ -78,41 +78,41 @@ public class Inventory<T> : IEnumerable<T> where T : InventoryItemBase {
         if (item == null) {
             UnityEngine.Debug.LogError(string.Empty);
         }
-        var i = Find(item.name);
-        if (i != null) {
-            i.AddCount(item.count);
+        var entry = Find(item.name);
+        if (entry != null) {
+            entry.AddCount(item.count);
         } else {
-            i = (T)(item.Clone());
-            AddInternal(i);
+            entry = (T)(item.Clone());
+            AddInternal(entry);
         }
         if (ItemAddedEvent != null) {
-            ItemAddedEvent(i);
+            ItemAddedEvent(entry);
         }
-        return i;
+        return entry;
     }
 
     public T Add(T item, int count) {
-        var i = Find(item.name);
-        if (i != null) {
-            i.AddCount(count);
+        var entry = Find(item.name);
+        if (entry != null) {
+            entry.AddCount(count);
         } else {
-            i = (T)(item.Clone());
-            i.count = count;
-            AddInternal(i);
+            entry = (T)(item.Clone());
+            entry.count = count;
+            AddInternal(entry);
         }
         if (ItemAddedEvent != null) {
-            ItemAddedEvent(i);
+            ItemAddedEvent(entry);
         }
-        return i;
+        return entry;
     }
 
     public T Find(string id) {
         return m_Items.Find(i => i.name.Equals(id));
     }
 
-    public T[] Remove(T[] item, bool invokeCallback = false) {
+    public T[] Remove(T[] items, bool invokeCallback = false) {
         var removedItems = new List<T>();
-        foreach (var i in item) {
+        foreach (var i in items) {
             removedItems.Add(Remove(i, invokeCallback));
         }
         return removedItems.ToArray();
@@ -122,25 +122,25 @@ public class Inventory<T> : IEnumerable<T> where T : InventoryItemBase {
     /// Empties the whole stack; the zero count then removes it through CountChanged.
     /// </summary>
     public T Remove(T item, bool invokeCallback = false) {        
-        var i = Find(item.name);
-        if (i != null) {
-            i.RemCount(i.count);
+        var entry = Find(item.name);
+        if (entry != null) {
+            entry.RemCount(entry.count);
             if (invokeCallback && ItemRemovedEvent != null) {
-                ItemRemovedEvent(i);
+                ItemRemovedEvent(entry);
             }
         }
-        return i;
+        return entry;
     }
 
     public T Remove(T item, int count, bool invokeCallback = false) {
-        var i = Find(item.name);
-        if (i != null) {
-            i.RemCount(count);
+        var entry = Find(item.name);
+        if (entry != null) {
+            entry.RemCount(count);
             if (invokeCallback && ItemRemovedEvent != null) {
-                ItemRemovedEvent(i);
+                ItemRemovedEvent(entry);
             }
         }
-        return i;
+        return entry;
     }
 
     public void Clear() {
