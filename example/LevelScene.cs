@@ -29,7 +29,7 @@ public class LevelScene
     public static LevelScene Build()
     {
         SceneManager.LoadSceneAsync("level");
-        var s = new LevelScene();
+        var scene = new LevelScene();
         var root = new GameObject("scene");
         root.SetActive(false);
 
@@ -43,8 +43,8 @@ public class LevelScene
         quests.m_Conditions.Add(Condition<TakeObjectCondition>("put_back_vodka", c => { c.Item = InventoryItemBase.FindItem("vodka"); c.Direction = 1; }));
         Add<Player>("player", managers).gameObject.AddComponent<UniqueId>().Id = "player";
         Add<Directives>("directives", managers);
-        s.directive = ScriptableObject.CreateInstance<Directive>();
-        s.directive.ForbiddenObjects = new[] { new Directive.ForbiddenObject { Object = InventoryItemBase.FindItem("vodka") } };
+        scene.directive = ScriptableObject.CreateInstance<Directive>();
+        scene.directive.ForbiddenObjects = new[] { new Directive.ForbiddenObject { Object = InventoryItemBase.FindItem("vodka") } };
         Add<Dossier>("dossier", managers);
         var book = Add<Book>("book", managers);
         book.m_Book = Make("book_window", book.gameObject, false);
@@ -63,7 +63,7 @@ public class LevelScene
         fired.m_Text = Add<Text>("fired_text", fired.m_Window);
 
         var camera = Make("camera", root);
-        s.camera = camera.AddComponent<Camera>();
+        scene.camera = camera.AddComponent<Camera>();
         camera.AddComponent<QualityManager>();
         camera.AddComponent<Antialiasing>();
         camera.AddComponent<VignetteAndChromaticAberration>();
@@ -72,29 +72,29 @@ public class LevelScene
         camera.AddComponent<Bloom>();
 
         var shopObject = Make("shop", root, false);
-        s.shop = shopObject.AddComponent<NpcShopWindow>();
-        shopObject.AddComponent<CloseableWindow>().onClose.AddListener(s.shop.Close);
+        scene.shop = shopObject.AddComponent<NpcShopWindow>();
+        shopObject.AddComponent<CloseableWindow>().onClose.AddListener(scene.shop.Close);
 
         var bagButton = Add<Button>("bag_button", root);
-        s.bag = Add<InventoryWindow>("bag", root);
-        var bag = s.bag.gameObject;
-        s.bag.m_OpenButtonAnimator = bagButton.gameObject.AddComponent<Animator>();
-        bagButton.onClick.AddListener(() => s.bag.Show(true));
-        s.bag.m_Animator = bag.AddComponent<Animator>();
-        s.bag.m_Animator.AddState("hidden", a => !a.GetBool("visible") && !a.GetBool("visible_with_another"));
-        s.bag.m_Animator.AddState("visible", a => a.GetBool("visible"));
-        s.bag.m_Animator.AddState("visible_with_another", a => a.GetBool("visible_with_another"), ScriptableObject.CreateInstance<OnOffToggle>());
-        bag.AddComponent<CloseableWindow>().onClose.AddListener(() => s.bag.Show(false));
-        s.bag.m_CloseButton = Button("bag_close", bag, () => s.bag.Show(false));
-        s.bag.m_Blackout = Make("blackout", bag, false);
-        s.bag.m_SelectEffect = Add<Outline>("bag_highlight", bag);
-        s.bag.m_SelectEffect.enabled = false;
-        s.bag.FlyTarget = bag.transform;
-        s.bag.m_ItemsList = Add<ListView>("bag_rows", Add<NotDragableScrollRect>("bag_scroll", bag).gameObject);
-        s.bag.m_ItemsList.m_Content = s.bag.m_ItemsList.transform;
-        s.bag.Description = Add<ItemDescription>("bag_description", bag);
-        s.bag.Description.m_ItemName = Add<Text>("bag_item_name", s.bag.Description.gameObject);
-        s.bag.Description.m_Descr = Add<Text>("bag_item_text", s.bag.Description.gameObject);
+        scene.bag = Add<InventoryWindow>("bag", root);
+        var bag = scene.bag.gameObject;
+        scene.bag.m_OpenButtonAnimator = bagButton.gameObject.AddComponent<Animator>();
+        bagButton.onClick.AddListener(() => scene.bag.Show(true));
+        scene.bag.m_Animator = bag.AddComponent<Animator>();
+        scene.bag.m_Animator.AddState("hidden", a => !a.GetBool("visible") && !a.GetBool("visible_with_another"));
+        scene.bag.m_Animator.AddState("visible", a => a.GetBool("visible"));
+        scene.bag.m_Animator.AddState("visible_with_another", a => a.GetBool("visible_with_another"), ScriptableObject.CreateInstance<OnOffToggle>());
+        bag.AddComponent<CloseableWindow>().onClose.AddListener(() => scene.bag.Show(false));
+        scene.bag.m_CloseButton = Button("bag_close", bag, () => scene.bag.Show(false));
+        scene.bag.m_Blackout = Make("blackout", bag, false);
+        scene.bag.m_SelectEffect = Add<Outline>("bag_highlight", bag);
+        scene.bag.m_SelectEffect.enabled = false;
+        scene.bag.FlyTarget = bag.transform;
+        scene.bag.m_ItemsList = Add<ListView>("bag_rows", Add<NotDragableScrollRect>("bag_scroll", bag).gameObject);
+        scene.bag.m_ItemsList.m_Content = scene.bag.m_ItemsList.transform;
+        scene.bag.Description = Add<ItemDescription>("bag_description", bag);
+        scene.bag.Description.m_ItemName = Add<Text>("bag_item_name", scene.bag.Description.gameObject);
+        scene.bag.Description.m_Descr = Add<Text>("bag_item_text", scene.bag.Description.gameObject);
 
         var bagRow = Make("bag_row", null, false);
         var view = bagRow.AddComponent<InventoryItemView>();
@@ -108,26 +108,26 @@ public class LevelScene
         view.PriceText = new[] { Add<Text>("price_text", view.m_PriceContainer) };
         view.m_BuyButton = Button("sell", bagRow, view.OnBuyClick).gameObject;
         view.m_BuyButton.SetActive(false);
-        view.ShopWindow = s.shop;
-        s.bag.m_ItemsList.m_Prefab = bagRow;
+        view.ShopWindow = scene.shop;
+        scene.bag.m_ItemsList.m_Prefab = bagRow;
 
         var box = Make("box", root, false);
-        s.box = box.AddComponent<PropsInventoryWindow>();
+        scene.box = box.AddComponent<PropsInventoryWindow>();
         var boxAnimator = box.AddComponent<Animator>();
         boxAnimator.AddState("hidden", a => !a.GetBool("visible"))
             .AddEvent("NotifyAnimationState", "start_hide").AddEvent("NotifyAnimationState", "end_hide");
         boxAnimator.AddState("show", a => a.GetBool("visible"))
             .AddEvent("NotifyAnimationState", "start_show").AddEvent("NotifyAnimationState", "end_show");
-        s.box.m_AnimationController = box.AddComponent<ToggleAnimationController>();
-        s.box.m_AnimationController.m_Animator = boxAnimator;
-        box.AddComponent<CloseableWindow>().onClose.AddListener(s.box.Close);
-        s.box.m_Title = Add<Text>("box_title", box);
-        s.box.m_SelectEffect = Add<Outline>("box_highlight", box);
-        s.box.m_SelectEffect.enabled = false;
-        s.box.m_ItemsList = Add<ListView>("box_rows", Add<NotDragableScrollRect>("box_scroll", box).gameObject);
-        s.box.m_ItemsList.m_Content = s.box.m_ItemsList.transform;
+        scene.box.m_AnimationController = box.AddComponent<ToggleAnimationController>();
+        scene.box.m_AnimationController.m_Animator = boxAnimator;
+        box.AddComponent<CloseableWindow>().onClose.AddListener(scene.box.Close);
+        scene.box.m_Title = Add<Text>("box_title", box);
+        scene.box.m_SelectEffect = Add<Outline>("box_highlight", box);
+        scene.box.m_SelectEffect.enabled = false;
+        scene.box.m_ItemsList = Add<ListView>("box_rows", Add<NotDragableScrollRect>("box_scroll", box).gameObject);
+        scene.box.m_ItemsList.m_Content = scene.box.m_ItemsList.transform;
         var description = Add<PropsItemDescription>("box_description", box);
-        s.box.m_Description = description;
+        scene.box.m_Description = description;
         var panel = description.gameObject;
         description.m_ItemName = Add<Text>("box_item_name", panel);
         description.m_Descr = Add<Text>("box_item_text", panel);
@@ -136,7 +136,7 @@ public class LevelScene
         description.UnderlineEffect = Make("underline", panel);
         description.TakeButton = Button("take", panel, description.OnTakeClick);
         description.StealButton = Button("steal", panel, description.OnTakeClick);
-        description.TakeAllButton = Button("take_all", box, s.box.TakeAll);
+        description.TakeAllButton = Button("take_all", box, scene.box.TakeAll);
         var infoAnimator = panel.AddComponent<Animator>();
         infoAnimator.AddState("idle", a => !a.GetBool("clicked"));
         infoAnimator.AddState("clicked", a => a.GetBool("clicked")).AddEvent("OnInfoAnimationFinished");
@@ -150,26 +150,26 @@ public class LevelScene
         row.m_CountImage = Make("count_image", boxRow);
         row.m_NameText = Add<Text>("name", boxRow);
         row.m_Exclamation = Make("exclamation", boxRow, false);
-        s.box.m_ItemsList.m_Prefab = boxRow;
+        scene.box.m_ItemsList.m_Prefab = boxRow;
 
         var flat = Add<Apartment>("flat", root);
-        s.resident = Add<Npc>("resident", flat.gameObject);
-        var residentCollider = s.resident.gameObject.AddComponent<BoxCollider>();
-        flat.roomers = new[] { s.resident };
-        s.resident.ActionsList.UsualActions.Add(Action("bread"));
-        s.resident.Data.Interests.Add(new Npc.NpcInterest { Actions = { Action("letter") } });
-        s.wardrobe = Props("wardrobe", flat.gameObject, s.box, Item("letter", 1), Item("bread", 2), Item("radio", 1));
-        s.wardrobe.Apartment = flat;
-        s.shed = Props("shed", root, s.box, Item("vodka", 3), Item("bread", 1));
-        Button("shop_button", root, () => s.shop.Show(s.resident));
+        scene.resident = Add<Npc>("resident", flat.gameObject);
+        var residentCollider = scene.resident.gameObject.AddComponent<BoxCollider>();
+        flat.roomers = new[] { scene.resident };
+        scene.resident.ActionsList.UsualActions.Add(Action("bread"));
+        scene.resident.Data.Interests.Add(new Npc.NpcInterest { Actions = { Action("letter") } });
+        scene.wardrobe = Props("wardrobe", flat.gameObject, scene.box, Item("letter", 1), Item("bread", 2), Item("radio", 1));
+        scene.wardrobe.Apartment = flat;
+        scene.shed = Props("shed", root, scene.box, Item("vodka", 3), Item("bread", 1));
+        Button("shop_button", root, () => scene.shop.Show(scene.resident));
 
         var binder = Add<Button>("keybinder", root).gameObject;
         Add<Text>("keybinder_text", binder);
-        s.binder = binder.AddComponent<KeyBinder>();
-        s.binder.Type = KB.KeyTypes.CameraUp;
+        scene.binder = binder.AddComponent<KeyBinder>();
+        scene.binder.Type = KB.KeyTypes.CameraUp;
 
         var trophy = Make("trophy", root);
-        s.trophy = trophy.AddComponent<Animator>();
+        scene.trophy = trophy.AddComponent<Animator>();
         var callbacks = trophy.AddComponent<AnimatorCallbacks>();
         callbacks.StateEnterEvent = new UnityEvent<string>();
         callbacks.StateEnterEvent.AddListener(id => Debug.Log("Entered state " + id));
@@ -180,20 +180,20 @@ public class LevelScene
         achievement.OverriddenIds = new[] { "FINALE_NORMAL", "FINALE_EASY" };
         var loader = ScriptableObject.CreateInstance<AnimatorSceneLoader>();
         loader.SceneId = "finale";
-        s.trophy.AddState("idle", a => !a.GetBool("end"), Callback("idle"));
-        s.trophy.AddState("end", a => a.GetBool("end"), achievement, Callback("end"), loader);
+        scene.trophy.AddState("idle", a => !a.GetBool("end"), Callback("idle"));
+        scene.trophy.AddState("end", a => a.GetBool("end"), achievement, Callback("end"), loader);
 
         var agit = Make("agit", root);
-        s.agit = agit.AddComponent<SaveLoadAgitMachine>();
+        scene.agit = agit.AddComponent<SaveLoadAgitMachine>();
         agit.AddComponent<UniqueId>().Id = "agit";
-        s.agit.Props = s.wardrobe;
-        s.agit.PropsCollider = s.wardrobe.GetComponent<BoxCollider>();
-        s.agit.Npc = s.resident;
-        s.agit.NpcCollider = residentCollider;
+        scene.agit.Props = scene.wardrobe;
+        scene.agit.PropsCollider = scene.wardrobe.GetComponent<BoxCollider>();
+        scene.agit.Npc = scene.resident;
+        scene.agit.NpcCollider = residentCollider;
 
         Button("quit", root, level.ApplicationQuit);
         root.SetActive(true);
-        return s;
+        return scene;
     }
 
     static GameObject Make(string name, GameObject parent, bool active = true)
