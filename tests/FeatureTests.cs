@@ -33,9 +33,9 @@ public abstract class SceneTests
 }
 
 /// <summary>
-/// One test a job.
+/// One test for each feature the game offers.
 /// </summary>
-public class JobTests : SceneTests
+public class FeatureTests : SceneTests
 {
     [Fact]
     public void BalanceAssetsFollowTheDifficulty()
